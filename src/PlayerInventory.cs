@@ -57,9 +57,8 @@ public class PlayerInventory : MonoBehaviour
             }
         }
         
-        // Slots run 0 to inventorySize - 2, so with inventorySize 4 only slots 0 to 2 are handed
-        // out here.
-        for (int i = 0; i < inventorySize - 1; i++) // Create new key
+        // Slots run 0 to inventorySize - 1; the lowest free one is handed out.
+        for (int i = 0; i < inventorySize; i++) // Create new key
         {
             if (!inventoryItems.ContainsKey(i))
             {

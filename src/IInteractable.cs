@@ -1,0 +1,6 @@
+public interface IInteractable
+{
+    bool CanInteract { get; set; }
+
+    void OnInteract(InteractorBase _interactor);
+}
