@@ -72,14 +72,18 @@ public class PlayerInventory : MonoBehaviour
 
     public bool RemoveItem(ItemObject _item)
     {
-        // Only removes an entry whose stacked count equals one pick-up's amount; e.g. amount 2
-        // stacked twice gives 4 and is not removed.
-        if (!inventoryItems.ContainsValue((_item, (int)_item.amount)))
+        // Takes one pick-up's amount off the item's entry; the slot is freed once none is left.
+        if (!inventoryItems.Values.Any(x => x.Item1 == _item))
         {
             return false;
         }
 
-        int _key = inventoryItems.FirstOrDefault(x => x.Value.Item1 == _item && x.Value.Item2 == _item.amount).Key;
+        int _key = inventoryItems.FirstOrDefault(x => x.Value.Item1 == _item).Key;
+        if (inventoryItems[_key].Item2 > _item.amount)
+        {
+            inventoryItems[_key] = (_item, inventoryItems[_key].Item2 - (int)_item.amount);
+            return true;
+        }
         inventoryItems.Remove(_key);
         return true;
     }

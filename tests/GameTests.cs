@@ -129,12 +129,13 @@ public class GameTests
     }
 
     [Fact]
-    public void ItemsStackByAssetAndAreRemovedOnlyAtOneAmount()
+    public void ItemsStackByAssetAndAreRemovedOneAmountAtATime()
     {
         PlayerInventory inventory = PlayerInventory.instance;
         ItemObject potion = inventory.GetInventory()[0].Item1;
         Assert.True(inventory.RemoveItem(potion) && inventory.AddItem(potion) && inventory.AddItem(potion));
-        Assert.True(inventory.GetInventory()[0].Item2 == 2 && !inventory.RemoveItem(potion));
+        Assert.True(inventory.RemoveItem(potion) && inventory.GetInventory()[0].Item2 == 1);
+        Assert.True(inventory.RemoveItem(potion) && !inventory.RemoveItem(potion));
     }
 
     [Fact]
