@@ -24,20 +24,20 @@ public class Interactor2D : InteractorBase
         }
 
         // The probe circle sits range units ahead of the player along the facing direction.
-        var t = Physics2D.OverlapCircleAll(transform.position + ((Vector3)m_FacingDirection * range), radius, layers); // Are there any interactables around?
+        var colliders = Physics2D.OverlapCircleAll(transform.position + ((Vector3)m_FacingDirection * range), radius, layers); // Are there any interactables around?
         FindInteractResult result = null;
         IInteractable interactable;
-        for (int i = 0; i < t.Length; i++)
+        for (int i = 0; i < colliders.Length; i++)
         {
             // Colliders without an IInteractable are skipped; the first one that has it in the
             // returned order is chosen.
-            interactable = t[i].transform.GetComponent<IInteractable>();
+            interactable = colliders[i].transform.GetComponent<IInteractable>();
 
             if (interactable != null)
             {
                 result = new FindInteractResult();
                 result.interactable = interactable;
-                result.interactableObject = t[i].gameObject;
+                result.interactableObject = colliders[i].gameObject;
                 break;
             }
         }
