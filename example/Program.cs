@@ -126,7 +126,7 @@ public static class Program
             string word = words.Length is 1 or 2 && int.TryParse(words.ElementAtOrDefault(1) ?? "1", out number) ? words[0] : "";
             if (word.Length == 1 && "adwsei".Contains(word)) scene.Press(word, number);
             else if (word == "wait") scene.Run(number);
-            else if (word == "click" && scene.inventoryPanel.activeSelf && number is >= 0 and < 4) scene.slots[number].GetComponent<Button>().onClick.Invoke();
+            else if (word == "click" && scene.inventoryPanel.activeSelf && number >= 0 && number < scene.slots.Length) scene.slots[number].GetComponent<Button>().onClick.Invoke();
             else Console.WriteLine(Commands);
             Console.WriteLine(scene.Screen());
         }
